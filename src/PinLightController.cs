@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// Colours a pin's light from the parent pin's tag; tags other than the four listed leave the
+/// colour unchanged.
+/// </summary>
+public class PinLightController : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Reads the tag each frame, so changes to a pin's tag show on its light.
+        if (transform.parent.tag == "DefaultPin")
+        {
+            GetComponent<Light>().color = Color.white;
+        }
+
+        else if (transform.parent.tag == "RedPin")
+        {
+            GetComponent<Light>().color = Color.red;
+        }
+
+        else if (transform.parent.tag == "GreenPin")
+        {
+            GetComponent<Light>().color = Color.green;
+        }
+
+        else if (transform.parent.tag == "BluePin")
+        {
+            GetComponent<Light>().color = Color.blue;
+        }
+    }
+}
