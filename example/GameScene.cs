@@ -4,6 +4,7 @@ using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 /// <summary>
 /// Does what Unity's loading of the game's scene does: creates its objects and prefabs with the
@@ -13,7 +14,7 @@ public class GameScene
 {
     public GameObject Player;
     public GameObject YouDiedText;
-    public GameObject[] Hearts;
+    public Image[] Hearts;
     public AudioSource[] Songs;
     public TextMeshProUGUI Score;
     public TextMeshProUGUI DefaultMarbles;
@@ -87,11 +88,11 @@ public class GameScene
         scene.YouDiedText = Text("YouDiedText").gameObject;
         new GameObject("YouDied").AddComponent<YouDiedTextScript>().YouDiedText = scene.YouDiedText.GetComponent<TextMeshProUGUI>();
 
-        scene.Hearts = new GameObject[3];
+        scene.Hearts = new Image[3];
         for (int i = 0; i < 3; i++)
         {
-            scene.Hearts[i] = new GameObject("HeartImage" + (i + 1));
-            scene.Hearts[i].AddComponent<HeartImagesUIScript>();
+            scene.Hearts[i] = new GameObject("HeartImage" + (i + 1)).AddComponent<Image>();
+            scene.Hearts[i].gameObject.AddComponent<HeartImagesUIScript>();
         }
 
         return scene;
@@ -105,7 +106,7 @@ public class GameScene
         var parts = new List<string>
         {
             "Score " + Score.text,
-            "Hearts " + Hearts.Count(heart => heart.activeSelf),
+            "Hearts " + Hearts.Count(heart => heart.enabled),
             $"Marbles {DefaultMarbles.text} default, {GreenMarbles.text} green, {BlueMarbles.text} blue",
             PowerUp.text,
             Fps.text,

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Each heart image, chosen by object name, is shown while health is at least its number:
@@ -9,7 +10,7 @@ public class HeartImagesUIScript : MonoBehaviour
     // Start is called before the first frame update
     private void Start()
     {
-        this.gameObject.SetActive(true);
+        this.GetComponent<Image>().enabled = true;
     }
 
     // Update is called once per frame
@@ -19,12 +20,12 @@ public class HeartImagesUIScript : MonoBehaviour
         {
             if (PlayerController.playercontroller.PlayerHealth < 1)
             {
-                this.gameObject.SetActive(false);
+                this.GetComponent<Image>().enabled = false;
             }
 
             else
             {
-                this.gameObject.SetActive(true);
+                this.GetComponent<Image>().enabled = true;
             }
         }
 
@@ -32,12 +33,12 @@ public class HeartImagesUIScript : MonoBehaviour
         {
             if (PlayerController.playercontroller.PlayerHealth < 2)
             {
-                this.gameObject.SetActive(false);
+                this.GetComponent<Image>().enabled = false;
             }
 
             else
             {
-                this.gameObject.SetActive(true);
+                this.GetComponent<Image>().enabled = true;
             }
         }
 
@@ -45,12 +46,12 @@ public class HeartImagesUIScript : MonoBehaviour
         {
             if (PlayerController.playercontroller.PlayerHealth < 3)
             {
-                this.gameObject.SetActive(false);
+                this.GetComponent<Image>().enabled = false;
             }
 
             else
             {
-                this.gameObject.SetActive(true);
+                this.GetComponent<Image>().enabled = true;
             }
         }
     }

@@ -68,6 +68,7 @@ public class MusicManagerScript : MonoBehaviour
             MediumTriggered = false;
             MediumTriggeredTriggered = false;
             HardTriggered = false;
+            HardTriggeredTriggered = false;
 
             EasySong.GetComponent<AudioSource>().volume = 0f;
             MediumSong.GetComponent<AudioSource>().volume = 0f;
