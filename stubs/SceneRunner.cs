@@ -43,7 +43,6 @@ namespace UnityEngine.SceneManagement
             Clock.Restart();
             LastFrame = 0;
             GameTime = 0;
-            Time.timeScale = 1f;
             Input.Clicked = false;
         }
 
