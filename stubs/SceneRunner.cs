@@ -177,25 +177,24 @@ namespace UnityEngine.SceneManagement
                 }
             }
 
-            foreach (var pair in touching)
-            {
-                if (!Contacts.Contains(pair))
-                {
-                    Tell(pair.Item1, pair.Item2, "OnCollisionEnter2D");
-                    Tell(pair.Item2, pair.Item1, "OnCollisionEnter2D");
-                }
-            }
-
-            foreach (var pair in Contacts)
-            {
-                if (!touching.Contains(pair))
-                {
-                    Tell(pair.Item1, pair.Item2, "OnCollisionExit2D");
-                    Tell(pair.Item2, pair.Item1, "OnCollisionExit2D");
-                }
-            }
-
+            TellBoth(touching, Contacts, "OnCollisionEnter2D");
+            TellBoth(Contacts, touching, "OnCollisionExit2D");
             Contacts = touching;
+        }
+
+        /// <summary>
+        /// Sends the message to both sides of each pair that is not among the others.
+        /// </summary>
+        static void TellBoth(HashSet<(GameObject, GameObject)> pairs, HashSet<(GameObject, GameObject)> others, string message)
+        {
+            foreach (var pair in pairs)
+            {
+                if (!others.Contains(pair))
+                {
+                    Tell(pair.Item1, pair.Item2, message);
+                    Tell(pair.Item2, pair.Item1, message);
+                }
+            }
         }
 
         static bool Overlap(Transform a, Transform b)
