@@ -155,7 +155,7 @@ public class Pin : MonoBehaviour
 
             if (RedPinWeight > 500)
             {
-                RedPinWeight = 100;
+                RedPinWeight = 500;
             }
 
             if (Main.main.RedIntroduced == false)
@@ -173,14 +173,14 @@ public class Pin : MonoBehaviour
         // The int overload excludes MaxWeight, so values run 0 to MaxWeight - 1.
         this.RandomWeightInt = Random.Range(0, MaxWeight);
 
-        if (RandomWeightInt <= DefaultPinWeight)
+        if (RandomWeightInt < DefaultPinWeight)
         {
             this.PinType = "DefaultPin";
             this.GetComponent<SpriteRenderer>().color = Color.white;
             this.gameObject.tag = "DefaultPin";
         }
 
-        else if (RandomWeightInt > DefaultPinWeight && RandomWeightInt < RedPinWeight + DefaultPinWeight)
+        else if (RandomWeightInt >= DefaultPinWeight && RandomWeightInt < RedPinWeight + DefaultPinWeight)
         {
             this.PinType = "RedPin";
             this.GetComponent<SpriteRenderer>().color = Color.red;
@@ -188,7 +188,7 @@ public class Pin : MonoBehaviour
             Main.main.RedIntroduced = true;
         }
 
-        else if (RandomWeightInt > RedPinWeight + DefaultPinWeight && RandomWeightInt < GreenPinWeight + RedPinWeight + DefaultPinWeight)
+        else if (RandomWeightInt >= RedPinWeight + DefaultPinWeight && RandomWeightInt < GreenPinWeight + RedPinWeight + DefaultPinWeight)
         {
             this.PinType = "GreenPin";
             this.GetComponent<SpriteRenderer>().color = Color.green;

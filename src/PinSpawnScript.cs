@@ -37,7 +37,7 @@ public class PinSpawnScript : MonoBehaviour
 
             else
             {
-                Object.Instantiate(PinPrefab, new Vector2(i - 54, 0), Quaternion.identity);
+                Object.Instantiate(PinPrefab, new Vector2(i - 53, 0), Quaternion.identity);
             }
         }
     }
