@@ -75,7 +75,7 @@ public class CannonScript : MonoBehaviour
         // fall below 200.
         if (FireRate > 200f)
         {
-            FireRate = (float)Mathf.Ceil(InitialFireRate - (PlayerController.playercontroller.TimeAlive * 20f));
+            FireRate = Mathf.Ceil(InitialFireRate - (PlayerController.playercontroller.TimeAlive * 20f));
         }
 
         CannonX = transform.position.x;

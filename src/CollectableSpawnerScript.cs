@@ -95,7 +95,7 @@ public class CollectableSpawnerScript : MonoBehaviour
                             // Roughly one roll per second after a 5-second gap. With 20 s elapsed
                             // and 30 points, SpawnChance is 50 and the roll succeeds with
                             // probability 50 / 2050, about 2.4%.
-                            SpawnChance = (float)Mathf.Ceil(TimeSinceLastCollectableSpawned + PointsSinceLastCollectableSpawned);
+                            SpawnChance = Mathf.Ceil(TimeSinceLastCollectableSpawned + PointsSinceLastCollectableSpawned);
 
                             if (Random.Range(0f, 2000f + SpawnChance) > 2000f)
                             {
