@@ -58,7 +58,7 @@ public class Pin : MonoBehaviour
             TimesHit = 0;
             this.Inflate = false;
             this.Die = false;
-            this.transform.localScale = new Vector3(0.4f, 0.4f);
+            this.transform.localScale = new Vector3(PinScale, PinScale);
             this.PinType = "DefaultPin";
             this.GetComponent<SpriteRenderer>().color = Color.white;
             this.gameObject.tag = "DefaultPin";
@@ -78,7 +78,7 @@ public class Pin : MonoBehaviour
 
         else if (ScaleTimer.ElapsedMilliseconds >= 100)
         {
-            this.transform.localScale = new Vector3(0.4f, 0.4f);
+            this.transform.localScale = new Vector3(PinScale, PinScale);
             ScaleTimer.Reset();
         }
         
